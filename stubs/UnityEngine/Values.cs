@@ -1,5 +1,4 @@
 // A stand-in for the Unity engine, not Unity itself: the value types that the game's scripts use.
-using System;
 
 namespace UnityEngine
 {

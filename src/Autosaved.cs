@@ -158,8 +158,8 @@ public class HardSummerSea : UnityEngine.MonoBehaviour
                 this.closest = target.gameObject;
             if (UnityEngine.Input.GetMouseButtonDown(0) || UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.LeftArrow))
             {
-                // The note is destroyed and combo is raised before its lane is checked. If it is a
-                // red note, no score or text is set and the loop goes on with the same closest.
+                // The note is destroyed and combo is raised before its lane is checked. A red note
+                // is taken as a Miss.
                 UnityEngine.Object.Destroy(this.closest.gameObject);
                 UnityEngine.AudioSource.PlayClipAtPoint(this.sound, this.transform.position);
                 this.combo++;
@@ -201,6 +201,11 @@ public class HardSummerSea : UnityEngine.MonoBehaviour
                     this.hitcleartime = this.timetime + 1;
                     break;
                 }
+                this.combo = 0;
+                this.hittext.text = "Miss";
+                this.backquad.renderer.material.mainTexture = this.backgroundimg[3];
+                this.hitcleartime = this.timetime + 1;
+                break;
             }
             if (UnityEngine.Input.GetMouseButtonDown(1) || UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.RightArrow))
             {
@@ -241,6 +246,11 @@ public class HardSummerSea : UnityEngine.MonoBehaviour
                     this.hitcleartime = this.timetime + 1;
                     break;
                 }
+                this.combo = 0;
+                this.hittext.text = "Miss";
+                this.backquad.renderer.material.mainTexture = this.backgroundimg[3];
+                this.hitcleartime = this.timetime + 1;
+                break;
             }
         }
     }
@@ -430,6 +440,11 @@ public class SongScript : UnityEngine.MonoBehaviour
                     this.hitcleartime = this.timetime + 1;
                     break;
                 }
+                this.combo = 0;
+                this.hittext.text = "Miss";
+                this.backquad.renderer.material.mainTexture = this.backgroundimg[3];
+                this.hitcleartime = this.timetime + 1;
+                break;
             }
             if (UnityEngine.Input.GetMouseButtonDown(1))
             {
@@ -470,6 +485,11 @@ public class SongScript : UnityEngine.MonoBehaviour
                     this.hitcleartime = this.timetime + 1;
                     break;
                 }
+                this.combo = 0;
+                this.hittext.text = "Miss";
+                this.backquad.renderer.material.mainTexture = this.backgroundimg[3];
+                this.hitcleartime = this.timetime + 1;
+                break;
             }
         }
     }

@@ -170,6 +170,11 @@ public void OnGUI(){
 					hitcleartime = timetime + 1f;
 					break;	
 				}
+				combo = 0;
+				hittext.text = "Miss";
+				backquad.renderer.material.mainTexture = backgroundimg[3];
+				hitcleartime = timetime + 1f;
+				break;
 			}
 			if (Input.GetMouseButtonDown (1) || Input.GetKeyDown (KeyCode.RightArrow))
 			{
@@ -203,6 +208,11 @@ public void OnGUI(){
 					hitcleartime = timetime + 1f;
 					break;
 				}
+				combo = 0;
+				hittext.text = "Miss";
+				backquad.renderer.material.mainTexture = backgroundimg[3];
+				hitcleartime = timetime + 1f;
+				break;
 				
 			}
 		}

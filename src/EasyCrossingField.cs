@@ -172,6 +172,11 @@ public class EasyCrossingField : MonoBehaviour {
 					hitcleartime = timetime + 1.0f;
 					break;
 				}
+				combo=0;
+				hittext.text = "Miss";
+				backquad.renderer.material.mainTexture = backgroundimg[3];
+				hitcleartime = timetime + 1.0f;
+				break;
 			
 			}
 			if(Input.GetMouseButtonDown (1) || Input.GetKeyDown(KeyCode.RightArrow))
@@ -193,6 +198,11 @@ public class EasyCrossingField : MonoBehaviour {
 					hitcleartime = timetime + 1.0f;
 					break;
 				}
+				combo=0;
+				hittext.text = "Miss";
+				backquad.renderer.material.mainTexture = backgroundimg[3];
+				hitcleartime = timetime + 1.0f;
+				break;
 			}
 		}
 	}

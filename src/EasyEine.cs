@@ -169,6 +169,11 @@ public class EasyEine : MonoBehaviour {
 					hitcleartime = timetime + 1.0f;
 					break;
 				}
+				combo=0;
+				hittext.text = "Miss";
+				backquad.renderer.material.mainTexture = backgroundimg[3];
+				hitcleartime = timetime + 1.0f;
+				break;
 			
 			}
 			if(Input.GetMouseButtonDown (1) || Input.GetKeyDown(KeyCode.RightArrow))
@@ -190,6 +195,11 @@ public class EasyEine : MonoBehaviour {
 					hitcleartime = timetime + 1.0f;
 					break;
 				}
+				combo=0;
+				hittext.text = "Miss";
+				backquad.renderer.material.mainTexture = backgroundimg[3];
+				hitcleartime = timetime + 1.0f;
+				break;
 			}
 		}
 	}

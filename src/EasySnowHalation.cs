@@ -165,6 +165,11 @@ public class EasySnowHalation : MonoBehaviour
 					hitcleartime = timetime + 1;
 					break;
 				}
+				combo = 0;
+				hittext.text = "Miss";
+				backquad.renderer.material.mainTexture = backgroundimg[3];
+				hitcleartime = timetime + 1;
+				break;
 			}
 
 			if (Input.GetMouseButtonDown(1) || Input.GetKeyDown (KeyCode.RightArrow)) {
@@ -191,6 +196,11 @@ public class EasySnowHalation : MonoBehaviour
 					hitcleartime = timetime + 1;
 					break;
 				}
+				combo = 0;
+				hittext.text = "Miss";
+				backquad.renderer.material.mainTexture = backgroundimg[3];
+				hitcleartime = timetime + 1;
+				break;
 			}
 		}
 	}

@@ -157,6 +157,11 @@ public class EasySummerSea : MonoBehaviour
 					hitcleartime = timetime + 1;
 					break;
 				}
+				combo = 0;
+				hittext.text = "Miss";
+				backquad.renderer.material.mainTexture = backgroundimg[3];
+				hitcleartime = timetime + 1;
+				break;
 			}
 
 			if (Input.GetMouseButtonDown(1) || Input.GetKeyDown (KeyCode.RightArrow)) {
@@ -183,6 +188,11 @@ public class EasySummerSea : MonoBehaviour
 					hitcleartime = timetime + 1;
 					break;
 				}
+				combo = 0;
+				hittext.text = "Miss";
+				backquad.renderer.material.mainTexture = backgroundimg[3];
+				hitcleartime = timetime + 1;
+				break;
 			}
 		}
 	}

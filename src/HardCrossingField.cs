@@ -138,7 +138,7 @@ public class HardCrossingField : MonoBehaviour {
 				closest=go.gameObject;
 			}
 			// Left button or left arrow judges blue. closest is destroyed whatever its colour, and
-			// only a blue note is judged.
+			// a red note is taken as a Miss.
 			if ((Input.GetMouseButtonDown (0) || (Input.GetKeyDown (KeyCode.LeftArrow)!=false))) {
 				Destroy(closest.gameObject);
 				AudioSource.PlayClipAtPoint(sound,transform.position);
@@ -167,6 +167,11 @@ public class HardCrossingField : MonoBehaviour {
 					hitcleartime=timetime+1;
 					break;
 				}
+				combo = 0;
+				hittext.text = "Miss";
+				backquad.renderer.material.mainTexture = backgroundimg [3];
+				hitcleartime=timetime+1;
+				break;
 			}
 			if ((Input.GetMouseButtonDown (1) || (Input.GetKeyDown (KeyCode.RightArrow)!=false))) {
 				AudioSource.PlayClipAtPoint(sound,transform.position);
@@ -192,6 +197,11 @@ public class HardCrossingField : MonoBehaviour {
 					hitcleartime=timetime+1;
 					break;				
 				}
+				combo = 0;
+				hittext.text = "Miss";
+				backquad.renderer.material.mainTexture = backgroundimg [3];
+				hitcleartime=timetime+1;
+				break;
 			}
 		}
 	}

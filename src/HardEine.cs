@@ -141,7 +141,7 @@ public class HardEine : MonoBehaviour {
 				closest=go.gameObject;
 			}
 			// Left input judges blue, right input red. closest is destroyed even if its colour
-			// does not match, but it only scores on a match.
+			// does not match, and then it is a Miss.
 			if ((Input.GetMouseButtonDown (0) || (Input.GetKeyDown (KeyCode.LeftArrow)!=false))) {
 				Destroy(closest.gameObject);
 				AudioSource.PlayClipAtPoint(sound,transform.position);
@@ -170,6 +170,11 @@ public class HardEine : MonoBehaviour {
 					hitcleartime=timetime+1;
 					break;
 				}
+				combo = 0;
+				hittext.text = "Miss";
+				backquad.renderer.material.mainTexture = backgroundimg [3];
+				hitcleartime=timetime+1;
+				break;
 			}
 			if ((Input.GetMouseButtonDown (1) || (Input.GetKeyDown (KeyCode.RightArrow)!=false))) {
 				AudioSource.PlayClipAtPoint(sound,transform.position);
@@ -195,6 +200,11 @@ public class HardEine : MonoBehaviour {
 					hitcleartime=timetime+1;
 					break;				
 				}
+				combo = 0;
+				hittext.text = "Miss";
+				backquad.renderer.material.mainTexture = backgroundimg [3];
+				hitcleartime=timetime+1;
+				break;
 			}
 		}
 	}

@@ -212,6 +212,11 @@ public class HardPianoWings : MonoBehaviour
 				  		
 				  		break;
 				  	}
+				  	combo = 0;
+				  	hittext.text = "Miss";
+				  	backquad.renderer.material.mainTexture = backgroundimg[3];
+				  	hitcleartime = timetime + 1.0f;
+				  	break;
 				  }
 				  if( Input.GetMouseButtonDown(1) || Input.GetKeyDown(KeyCode.RightArrow))              //hit red
 				  {
@@ -249,6 +254,11 @@ public class HardPianoWings : MonoBehaviour
 				  		
 				  		break;
 				  	}
+				  	combo = 0;
+				  	hittext.text = "Miss";
+				  	backquad.renderer.material.mainTexture = backgroundimg[3];
+				  	hitcleartime = timetime + 1.0f;
+				  	break;
 			}
 		}
 	}

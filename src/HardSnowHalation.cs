@@ -211,6 +211,11 @@ public class HardSnowHalation : MonoBehaviour
 				  		
 				  		break;
 				  	}
+				  	combo = 0;
+				  	hittext.text = "Miss";
+				  	backquad.renderer.material.mainTexture = backgroundimg[3];
+				  	hitcleartime = timetime + 1.0f;
+				  	break;
 				  }
 				  if( Input.GetMouseButtonDown(1) || Input.GetKeyDown(KeyCode.RightArrow))              //hit red
 				  {
@@ -248,6 +253,11 @@ public class HardSnowHalation : MonoBehaviour
 				  		
 				  		break;
 				  	}
+				  	combo = 0;
+				  	hittext.text = "Miss";
+				  	backquad.renderer.material.mainTexture = backgroundimg[3];
+				  	hitcleartime = timetime + 1.0f;
+				  	break;
 			}
 		}
 	}

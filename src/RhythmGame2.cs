@@ -271,6 +271,11 @@ public class RhythmGame2 : MonoBehaviour
                     this.hitcleartime = (float) (this.timetime + 1);
                     break;
                 }
+                this.combo = (int) 0;
+                this.hittext.text = "Miss";
+                this.backquad.GetComponent<Renderer>().material.mainTexture = this.backgroundimg[3];
+                this.hitcleartime = (float) (this.timetime + 1);
+                break;
             }
             // The right lane repeats the same grading against notes named rednote(Clone).
             if (Input.GetMouseButtonDown((int) 1) || Input.GetKeyDown(KeyCode.RightArrow))
@@ -312,6 +317,11 @@ public class RhythmGame2 : MonoBehaviour
                     this.hitcleartime = (float) (this.timetime + 1);
                     break;
                 }
+                this.combo = (int) 0;
+                this.hittext.text = "Miss";
+                this.backquad.GetComponent<Renderer>().material.mainTexture = this.backgroundimg[3];
+                this.hitcleartime = (float) (this.timetime + 1);
+                break;
             }
         }
     }

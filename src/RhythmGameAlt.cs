@@ -259,6 +259,11 @@ public class RhythmGameAlt : MonoBehaviour
                     this.hitcleartime = (float) (this.timetime + 1);
                     break;
                 }
+                this.combo = (int) 0;
+                this.hittext.text = "Miss";
+                this.backquad.GetComponent<Renderer>().material.mainTexture = this.backgroundimg[3];
+                this.hitcleartime = (float) (this.timetime + 1);
+                break;
             }
             // The right lane follows the same rules for rednote(Clone).
             if (Input.GetMouseButtonDown((int) 1) || Input.GetKeyDown(KeyCode.RightArrow))
@@ -300,6 +305,11 @@ public class RhythmGameAlt : MonoBehaviour
                     this.hitcleartime = (float) (this.timetime + 1);
                     break;
                 }
+                this.combo = (int) 0;
+                this.hittext.text = "Miss";
+                this.backquad.GetComponent<Renderer>().material.mainTexture = this.backgroundimg[3];
+                this.hitcleartime = (float) (this.timetime + 1);
+                break;
             }
         }
     }

@@ -111,15 +111,17 @@ public class GameTests
 
     [Theory]
     [MemberData(nameof(Charts))]
-    public void AChartGradesEarlyAndLatePressesAsGoodAndMuchEarlierAsBad(int level, double firstBlue)
+    public void AChartGradesEarlyAndLatePressesAsGoodMuchEarlierAsBadAndAPressInTheOtherLaneAsMiss(int level, double firstBlue)
     {
-        foreach ((double offset, string grade, string score) in new[] { (-0.05, "Good", "50"), (0.09, "Good", "50"), (-0.3, "Bad", "0") })
+        foreach ((double offset, string key, string grade, string score) in new[]
+            { (-0.05, "left", "Good", "50"), (0.09, "left", "Good", "50"), (-0.3, "left", "Bad", "0"), (0.02, "right", "Miss", "0") })
         {
-            List<string> lines = Play(level, At(firstBlue + offset, "left"), At(firstBlue + 0.5, "quit"));
+            List<string> lines = Play(level, At(firstBlue + offset, key), At(firstBlue + 0.5, "quit"));
             double graded = When(lines, "hittext: " + grade);
+            Assert.InRange(graded, firstBlue + offset - 0.01, firstBlue + offset + 0.03);
             Assert.Equal(new[] { "0", score }.Distinct(), Values(lines, "ScoreTxt"));
             Assert.Equal(new[] { "0COMBO" }, Values(lines, "combotxt"));
-            Assert.Equal(grade == "Bad", ShownAt(lines, graded, "backquad: back3"));
+            Assert.Equal(grade != "Good", ShownAt(lines, graded, "backquad: back3"));
         }
     }
 
@@ -132,13 +134,14 @@ public class GameTests
     {
         List<string> lines = Play(level, "6.877 left", "10.124 left", "12.31 left", "14.564 right", "18.751 left", "20 quit");
 
-        Assert.Equal(new[] { "Perfect", "", "Perfect", "", "Good", "", "Miss", "", "Bad", "" }, Values(lines, "hittext"));
+        Assert.Equal(new[] { "Perfect", "", "Perfect", "", "Good", "", "Miss", "", "Miss", "", "Bad", "" }, Values(lines, "hittext"));
         Assert.Equal(new[] { "0", "100", "200", "250" }, Values(lines, "ScoreTxt"));
-        Assert.Equal(new[] { "0COMBO", "1COMBO", "2COMBO", "0COMBO" }, Values(lines, "combotxt").Take(4));
+        Assert.Equal(new[] { "0COMBO", "1COMBO", "2COMBO", "0COMBO" }, Values(lines, "combotxt"));
         Assert.InRange(When(lines, "hittext: ") - When(lines, "hittext: Perfect"), 1, 1.03);
-        // The right press takes the blue note at 14.54 without a grade, so the next Miss is the
-        // note at 15.90, and the Bad flashes the background.
-        Assert.InRange(When(lines, "hittext: Miss"), 15.9, 16.1);
+        // The right press takes the blue note at 14.54 as a Miss, the note at 15.90 passes the
+        // line as the next Miss, and the Bad flashes the background.
+        Assert.Equal(14.57, When(lines, "hittext: Miss"));
+        Assert.Equal(2, Shown(lines, "hittext", 14.5, 16.1).Count(s => s.value == "Miss"));
         Assert.True(ShownAt(lines, When(lines, "hittext: Bad"), "backquad: back3"));
     }
 
@@ -146,7 +149,7 @@ public class GameTests
     public void SongScriptHoldsUntilTheFirstLeftClickTakesItsSpeedFromTheSelectionAndRetriesToIndex0()
     {
         List<string> lines = Play(0, "0.5 " + RightArrow, "1.5 " + RightArrow, "2.5 " + RightArrow, "3.5 " + RightArrow,
-            "4.5 " + Easy, "9 left", "10 mouse0", "16.78 mouse0", "158 " + Retry, "158.1 quit");
+            "4.5 " + Easy, "9 left", "10 mouse0", "16.78 mouse0", "20.03 mouse1", "158 " + Retry, "158.1 quit");
 
         Assert.Equal(7.5, When(lines, "level: 10"));
         // The left arrow does not start SongScript; the click at 10 does, and the music follows 5 s later.
@@ -155,6 +158,9 @@ public class GameTests
         // The first blue note, at 6.857008 on the chart clock, is Perfect 0.1 s before it.
         Assert.Equal(16.78, When(lines, "hittext: Perfect"));
         Assert.True(When(lines, "hittext: Miss") > 16.78);
+        // The right button on the next blue note is a Miss, and the combo goes back to 0.
+        Assert.True(ShownAt(lines, 20.03, "hittext: Miss"));
+        Assert.Equal(new[] { "0COMBO", "1COMBO", "0COMBO" }, Values(lines, "combotxt"));
         Assert.True(When(lines, "gui: box 810,465 300x150 CLEAR! \\n Score: \\n 100; button 810,565 100x50 重新挑战") > 155);
         Assert.Equal((158, "0"), Shown(lines, "level").Last());
     }

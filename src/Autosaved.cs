@@ -140,7 +140,9 @@ public class HardSummerSea : UnityEngine.MonoBehaviour
         this.closest = null;
         // Instantiate names clones "<prefab>(Clone)", so the prefabs must be named bluenote and
         // rednote and carry the Player tag for this scan to find and sort them.
-        foreach (UnityEngine.GameObject target in UnityEngine.GameObject.FindGameObjectsWithTag("Player"))
+        UnityEngine.GameObject[] notes = UnityEngine.GameObject.FindGameObjectsWithTag("Player");
+        System.Array.Sort(notes, (a, b) => a.transform.position.x.CompareTo(b.transform.position.x));
+        foreach (UnityEngine.GameObject target in notes)
         {
             // Notes at or past x = -7 are misses. The break ends the scan, so at most one miss is
             // taken per frame.
@@ -163,7 +165,7 @@ public class HardSummerSea : UnityEngine.MonoBehaviour
                 UnityEngine.Object.Destroy(this.closest.gameObject);
                 UnityEngine.AudioSource.PlayClipAtPoint(this.sound, this.transform.position);
                 this.combo++;
-                // Only the first tagged note found is judged. The windows by x are: below -6.5
+                // Only the note nearest the line is judged. The windows by x are: below -6.5
                 // Good (50), -6.5 to -5.5 Perfect (100), -5.5 to -5 Good (50), and -5 or further
                 // right Bad (0). Combo is raised before this check and reset for everything but
                 // Perfect, so only Perfects build combo.
@@ -387,7 +389,9 @@ public class SongScript : UnityEngine.MonoBehaviour
     public virtual void checkhit()
     {
         this.closest = null;
-        foreach (UnityEngine.GameObject target in UnityEngine.GameObject.FindGameObjectsWithTag("Player"))
+        UnityEngine.GameObject[] notes = UnityEngine.GameObject.FindGameObjectsWithTag("Player");
+        System.Array.Sort(notes, (a, b) => a.transform.position.x.CompareTo(b.transform.position.x));
+        foreach (UnityEngine.GameObject target in notes)
         {
             if (target.transform.position.x <= -7)
             {

@@ -123,7 +123,9 @@ public void OnGUI(){
 		closest = null;
 		// Tagged "Player" objects are the notes. A note reaching x=-7 is missed before any input
 		// is checked, and the scan stops there.
-		foreach (GameObject tempObject in GameObject.FindGameObjectsWithTag("Player")) {
+		GameObject[] notes = GameObject.FindGameObjectsWithTag("Player");
+		System.Array.Sort(notes, (a, b) => a.transform.position.x.CompareTo(b.transform.position.x));
+		foreach (GameObject tempObject in notes) {
 			if(tempObject.transform.position.x <= -7)
 			{
 				combo = 0;

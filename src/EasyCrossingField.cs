@@ -130,7 +130,9 @@ public class EasyCrossingField : MonoBehaviour {
 	void checkhit()
 	{
 		closest = null;
-		foreach(GameObject checknote in GameObject.FindGameObjectsWithTag("Player"))
+		GameObject[] notes = GameObject.FindGameObjectsWithTag("Player");
+		System.Array.Sort(notes, (a, b) => a.transform.position.x.CompareTo(b.transform.position.x));
+		foreach(GameObject checknote in notes)
 		{
 			// x <= -7 lies past every rating band. The break limits this to one miss per frame.
 			if(checknote.transform.position.x<=-7) // too late

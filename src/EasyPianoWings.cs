@@ -131,7 +131,9 @@ public class EasyPianoWings : MonoBehaviour {
 	void checkhit()
 	{
 		closest = null;
-		foreach(GameObject checknote in GameObject.FindGameObjectsWithTag("Player"))
+		GameObject[] notes = GameObject.FindGameObjectsWithTag("Player");
+		System.Array.Sort(notes, (a, b) => a.transform.position.x.CompareTo(b.transform.position.x));
+		foreach(GameObject checknote in notes)
 		{
 			// Past every rating band. The break allows one miss per frame.
 			if(checknote.transform.position.x<=-7) // too late

@@ -118,9 +118,10 @@ public class EasySnowHalation : MonoBehaviour
 
 	public void checkhit () {
 		closest = null;
-		// closest is the first tagged object FindGameObjectsWithTag returns, not one picked by
-		// distance.
-		foreach (GameObject go in GameObject.FindGameObjectsWithTag ("Player")) {
+		// Sorted by x, so closest is the note nearest the hit line.
+		GameObject[] notes = GameObject.FindGameObjectsWithTag ("Player");
+		System.Array.Sort(notes, (a, b) => a.transform.position.x.CompareTo(b.transform.position.x));
+		foreach (GameObject go in notes) {
 			float dis = go.transform.position.x;
 
 			// A note at x <= -7 is a miss. The break ends the scan, so at most one miss is handled

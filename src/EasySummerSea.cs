@@ -113,8 +113,10 @@ public class EasySummerSea : MonoBehaviour
 
 	public void checkhit () {
 		closest = null;
-		// closest is the first object returned, not the nearest.
-		foreach (GameObject go in GameObject.FindGameObjectsWithTag ("Player")) {
+		// Sorted by x, so closest is the note nearest the hit line.
+		GameObject[] notes = GameObject.FindGameObjectsWithTag ("Player");
+		System.Array.Sort(notes, (a, b) => a.transform.position.x.CompareTo(b.transform.position.x));
+		foreach (GameObject go in notes) {
 			float dis = go.transform.position.x;
 
 			// x <= -7 is a miss. The break handles at most one miss per frame.

@@ -126,7 +126,9 @@ public class HardCrossingField : MonoBehaviour {
 		closest = null;
 		// Note prefabs must carry the "Player" tag. After one miss the loop stops, so no press is
 		// judged in that frame.
-		foreach (GameObject go in GameObject.FindGameObjectsWithTag ("Player")) {//ノーツを判別している処理
+		GameObject[] notes = GameObject.FindGameObjectsWithTag ("Player");
+		System.Array.Sort(notes, (a, b) => a.transform.position.x.CompareTo(b.transform.position.x));
+		foreach (GameObject go in notes) {//ノーツを判別している処理
 			if(go.transform.position.x<=-7){
 				combo = 0;
 				Destroy(go.gameObject);

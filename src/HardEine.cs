@@ -129,7 +129,9 @@ public class HardEine : MonoBehaviour {
 		closest = null;
 		// Only "Player"-tagged objects are judged. A miss ends the loop, so a press in the same
 		// frame goes unjudged.
-		foreach (GameObject go in GameObject.FindGameObjectsWithTag ("Player")) {
+		GameObject[] notes = GameObject.FindGameObjectsWithTag ("Player");
+		System.Array.Sort(notes, (a, b) => a.transform.position.x.CompareTo(b.transform.position.x));
+		foreach (GameObject go in notes) {
 			if(go.transform.position.x<=-7){
 				combo = 0;
 				Destroy(go.gameObject);

@@ -150,9 +150,11 @@ public class HardPianoWings : MonoBehaviour
 	{
 		closest = null;
 		
-		// Only objects tagged Player are judged; closest is the first one in the returned array,
-		// with no distance compared.
-		foreach (GameObject go in GameObject.FindGameObjectsWithTag("Player")) {
+		// Only objects tagged Player are judged; sorted by x, so closest is the note nearest the
+		// hit line.
+		GameObject[] notes = GameObject.FindGameObjectsWithTag("Player");
+		System.Array.Sort(notes, (a, b) => a.transform.position.x.CompareTo(b.transform.position.x));
+		foreach (GameObject go in notes) {
 			
 			//偵測是否miss
 			if(go.transform.position.x<=-7)

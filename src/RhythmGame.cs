@@ -124,7 +124,9 @@ public void OnGUI(){
 	public void checkhit ()
 	{
 		closest = null;
-		foreach (GameObject tempObject in GameObject.FindGameObjectsWithTag("Player")) {
+		GameObject[] notes = GameObject.FindGameObjectsWithTag("Player");
+		System.Array.Sort(notes, (a, b) => a.transform.position.x.CompareTo(b.transform.position.x));
+		foreach (GameObject tempObject in notes) {
 			if(tempObject.transform.position.x <= -7)
 			{
 				combo = 0;

@@ -202,13 +202,14 @@ public class RhythmGame2 : MonoBehaviour
 
     /// <summary>
     /// Judges this frame's presses against objects tagged "Player", so every note prefab needs that
-    /// tag. The first note returned becomes closest. A Miss or a graded hit ends the loop, so only
-    /// one of those happens per call.
+    /// tag. Sorted by x, the note nearest the line becomes closest. A Miss or a graded hit ends the
+    /// loop, so only one of those happens per call.
     /// </summary>
     public virtual void checkhit()
     {
         this.closest = null;
         GameObject[] notes = GameObject.FindGameObjectsWithTag("Player");
+        System.Array.Sort(notes, (a, b) => a.transform.position.x.CompareTo(b.transform.position.x));
         for (int i = 0; i < notes.Length; i++)
         {
             GameObject note = notes[i];

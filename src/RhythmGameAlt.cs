@@ -194,13 +194,15 @@ public class RhythmGameAlt : MonoBehaviour
     }
 
     /// <summary>
-    /// Looks at every object tagged "Player", taking the first as closest. Notes past x = -7 count
-    /// as missed. A Miss or a graded hit breaks out, so no more than one is handled per call.
+    /// Looks at every object tagged "Player", taking the one nearest the line as closest. Notes past
+    /// x = -7 count as missed. A Miss or a graded hit breaks out, so no more than one is handled per
+    /// call.
     /// </summary>
     public virtual void checkhit()
     {
         this.closest = null;
         GameObject[] notes = GameObject.FindGameObjectsWithTag("Player");
+        System.Array.Sort(notes, (a, b) => a.transform.position.x.CompareTo(b.transform.position.x));
         for (int i = 0; i < notes.Length; i++)
         {
             GameObject note = notes[i];

@@ -80,8 +80,7 @@ public class HardSummerSea : UnityEngine.MonoBehaviour
             this.combotxt.text = "" + this.combo + "COMBO";
         }
         // Clearing runs before checkhit so that text set this frame survives until at least the
-        // next frame. A judged hit pushes hitcleartime one second ahead. A Miss does not, so it
-        // clears next frame unless an earlier hit's text is still due.
+        // next frame. A judged hit or a Miss pushes hitcleartime one second ahead.
         if (this.timetime > this.hitcleartime)
         {
             this.hittext.text = "";
@@ -152,6 +151,7 @@ public class HardSummerSea : UnityEngine.MonoBehaviour
                 {
                     UnityEngine.Object.Destroy(target.gameObject);
                     this.hittext.text = "Miss";
+                    this.hitcleartime = this.timetime + 1;
                     this.backquad.renderer.material.mainTexture = this.backgroundimg[3];
                 }
                 break;
@@ -399,6 +399,7 @@ public class SongScript : UnityEngine.MonoBehaviour
                 {
                     UnityEngine.Object.Destroy(target.gameObject);
                     this.hittext.text = "Miss";
+                    this.hitcleartime = this.timetime + 1;
                     this.backquad.renderer.material.mainTexture = this.backgroundimg[3];
                 }
                 break;

@@ -140,6 +140,7 @@ public class EasyCrossingField : MonoBehaviour {
 				combo = 0;
 				Destroy(checknote.gameObject);
 				hittext.text = "Miss";
+				hitcleartime = timetime + 1.0f;
 				backquad.renderer.material.mainTexture = backgroundimg[3];
 				break;
 			}

@@ -139,6 +139,7 @@ public class EasyEine : MonoBehaviour {
 				combo = 0;
 				Destroy(checknote.gameObject);
 				hittext.text = "Miss";
+				hitcleartime = timetime + 1.0f;
 				backquad.renderer.material.mainTexture = backgroundimg[3];
 				break;
 			}

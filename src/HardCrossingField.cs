@@ -133,6 +133,7 @@ public class HardCrossingField : MonoBehaviour {
 				combo = 0;
 				Destroy(go.gameObject);
 				hittext.text = "Miss";
+				hitcleartime=timetime+1;
 				backquad.renderer.material.mainTexture = backgroundimg [3];
 				break;
 			}

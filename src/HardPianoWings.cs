@@ -164,6 +164,7 @@ public class HardPianoWings : MonoBehaviour
 				combo = 0;
 				Destroy(go.gameObject);                                      //刪除miss音符
 				hittext.text = "Miss";
+				hitcleartime = timetime + 1.0f;
 				backquad.renderer.material.mainTexture = backgroundimg[3]; //改變背景影像為miss影像
 				break;
 			}
@@ -208,8 +209,7 @@ public class HardPianoWings : MonoBehaviour
 				  				backquad.renderer.material.mainTexture = backgroundimg[3];
 				  				combo = 0;
 				  			}
-				  				// Miss leaves hitcleartime alone, so its text clears next frame
-				  				// unless a hit shown within the last second is still due.
+				  				// The grade, like a Miss, stays on screen for one second.
 				  				hitcleartime = timetime + 1.0f;	
 				  		
 				  		break;

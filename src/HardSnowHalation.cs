@@ -163,6 +163,7 @@ public class HardSnowHalation : MonoBehaviour
 				combo = 0;
 				Destroy(go.gameObject);                                      //刪除miss音符
 				hittext.text = "Miss";
+				hitcleartime = timetime + 1.0f;
 				backquad.renderer.material.mainTexture = backgroundimg[3]; //改變背景影像為miss影像
 				break;
 			}
@@ -207,8 +208,7 @@ public class HardSnowHalation : MonoBehaviour
 				  				backquad.renderer.material.mainTexture = backgroundimg[3];
 				  				combo = 0;
 				  			}
-				  				// Miss does not move hitcleartime, so its text clears next frame
-				  				// unless a hit from the last second is still showing.
+				  				// The grade, like a Miss, stays on screen for one second.
 				  				hitcleartime = timetime + 1.0f;	
 				  		
 				  		break;

@@ -132,6 +132,7 @@ public void OnGUI(){
 				combo = 0;
 				Destroy(tempObject.gameObject);
 				hittext.text = "Miss";
+				hitcleartime = timetime + 1f;
 				backquad.renderer.material.mainTexture = backgroundimg[3];
 				break;
 			} 

@@ -131,8 +131,7 @@ public class RhythmGame2 : MonoBehaviour
             this.ScoreTxt.text = string.Empty + this.score;
             this.combotxt.text = string.Empty + this.combo + "COMBO";
         }
-        // Clears the judgement one second after the last graded hit, since hitcleartime is set
-        // only on a graded press.
+        // Clears the judgement one second after the last graded hit or Miss.
         if (this.timetime > this.hitcleartime)
         {
             this.hittext.text = string.Empty;
@@ -220,6 +219,7 @@ public class RhythmGame2 : MonoBehaviour
                 this.combo = (int) 0;
                 UnityEngine.Object.Destroy(note.gameObject);
                 this.hittext.text = "Miss";
+                this.hitcleartime = (float) (this.timetime + 1);
                 this.backquad.GetComponent<Renderer>().material.mainTexture = this.backgroundimg[3];
                 break;
             }

@@ -126,7 +126,7 @@ public class RhythmGameAlt : MonoBehaviour
             this.ScoreTxt.text = string.Empty + this.score;
             this.combotxt.text = string.Empty + this.combo + "COMBO";
         }
-        // hitcleartime only moves on a graded press, which gives each judgement one second on
+        // hitcleartime moves on a graded press or a Miss, which gives each judgement one second on
         // screen.
         if (this.timetime > this.hitcleartime)
         {
@@ -211,6 +211,7 @@ public class RhythmGameAlt : MonoBehaviour
                 this.combo = (int) 0;
                 UnityEngine.Object.Destroy(note.gameObject);
                 this.hittext.text = "Miss";
+                this.hitcleartime = (float) (this.timetime + 1);
                 this.backquad.GetComponent<Renderer>().material.mainTexture = this.backgroundimg[3];
                 break;
             }

@@ -124,13 +124,13 @@ public class HardSummerSea : UnityEngine.MonoBehaviour
             this.current++;
             // Both lanes spawn at (10, 3.5), and motion comes from the prefab's Rigidbody2D with a
             // leftward velocity of speed.
-            UnityEngine.GameObject bludo = UnityEngine.Object.Instantiate(this.bluenote, new UnityEngine.Vector3(10, 3.5f, 0), new UnityEngine.Quaternion(0, 0, 0, 0)) as UnityEngine.GameObject;
+            UnityEngine.GameObject bludo = UnityEngine.Object.Instantiate(this.bluenote, new UnityEngine.Vector3(10, 3.5f, 0), new UnityEngine.Quaternion(0, 0, 0, 1)) as UnityEngine.GameObject;
             (bludo as UnityEngine.GameObject).gameObject.rigidbody2D.velocity = new UnityEngine.Vector2(-speed, 0);
         }
         if (this.rcurrent < this.rednotet.Length && this.timetime > this.rednotet[this.rcurrent] - this.minus)
         {
             this.rcurrent++;
-            UnityEngine.GameObject redo = UnityEngine.Object.Instantiate(this.rednote, new UnityEngine.Vector3(10, 3.5f, 0), new UnityEngine.Quaternion(0, 0, 0, 0)) as UnityEngine.GameObject;
+            UnityEngine.GameObject redo = UnityEngine.Object.Instantiate(this.rednote, new UnityEngine.Vector3(10, 3.5f, 0), new UnityEngine.Quaternion(0, 0, 0, 1)) as UnityEngine.GameObject;
             (redo as UnityEngine.GameObject).gameObject.rigidbody2D.velocity = new UnityEngine.Vector2(-speed, 0);
         }
     }
@@ -376,13 +376,13 @@ public class SongScript : UnityEngine.MonoBehaviour
         if (this.current < this.bluenotet.Length && this.timetime > this.bluenotet[this.current] - this.minus)
         {
             this.current++;
-            UnityEngine.GameObject bludo = UnityEngine.Object.Instantiate(this.bluenote, new UnityEngine.Vector3(10, 3.5f, 0), new UnityEngine.Quaternion(0, 0, 0, 0)) as UnityEngine.GameObject;
+            UnityEngine.GameObject bludo = UnityEngine.Object.Instantiate(this.bluenote, new UnityEngine.Vector3(10, 3.5f, 0), new UnityEngine.Quaternion(0, 0, 0, 1)) as UnityEngine.GameObject;
             (bludo as UnityEngine.GameObject).gameObject.rigidbody2D.velocity = new UnityEngine.Vector2(-this.speed, 0);
         }
         if (this.rcurrent < this.rednotet.Length && this.timetime > this.rednotet[this.rcurrent] - this.minus)
         {
             this.rcurrent++;
-            UnityEngine.GameObject redo = UnityEngine.Object.Instantiate(this.rednote, new UnityEngine.Vector3(10, 3.5f, 0), new UnityEngine.Quaternion(0, 0, 0, 0)) as UnityEngine.GameObject;
+            UnityEngine.GameObject redo = UnityEngine.Object.Instantiate(this.rednote, new UnityEngine.Vector3(10, 3.5f, 0), new UnityEngine.Quaternion(0, 0, 0, 1)) as UnityEngine.GameObject;
             (redo as UnityEngine.GameObject).gameObject.rigidbody2D.velocity = new UnityEngine.Vector2(-this.speed, 0);
         }
     }

@@ -108,13 +108,13 @@ public void OnGUI(){
 		// units to x=-6 in 16/speed seconds.
 		if(current < bluenotet.Length && timetime > bluenotet[current] - minus){
 			current = current + 1;
-			var newObject = (GameObject)Instantiate(bluenote, new Vector3(10, 3.5f, 0), new Quaternion(0,0,0,0));
+			var newObject = (GameObject)Instantiate(bluenote, new Vector3(10, 3.5f, 0), new Quaternion(0,0,0,1));
 			newObject.gameObject.rigidbody2D.velocity = new Vector2(-speed, 0);
 
 		}
 		if(rcurrent < rednotet.Length && timetime > rednotet[rcurrent] - minus){
 			rcurrent = rcurrent + 1;
-			var secondObject = (GameObject)Instantiate(rednote, new Vector3(10, 3.5f, 0), new Quaternion(0,0,0,0));
+			var secondObject = (GameObject)Instantiate(rednote, new Vector3(10, 3.5f, 0), new Quaternion(0,0,0,1));
 			secondObject.gameObject.rigidbody2D.velocity = new Vector2(-speed, 0);
 		} 
 	}

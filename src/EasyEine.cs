@@ -115,13 +115,13 @@ public class EasyEine : MonoBehaviour {
 		if(current < bluenotet.Length && timetime>bluenotet[current]-minus) // Load Next Note;
 		{
 			current++;
-			GameObject go = (GameObject)Instantiate(bluenote,new Vector3(10,3.5f,0), new Quaternion(0,0,0,0));
+			GameObject go = (GameObject)Instantiate(bluenote,new Vector3(10,3.5f,0), new Quaternion(0,0,0,1));
 			go.gameObject.rigidbody2D.velocity = new Vector2(-speed,0);
 		}
 		if(rcurrent < rednotet.Length && timetime>rednotet[rcurrent]-minus) // Load Next Note;
 		{
 			rcurrent++;
-			GameObject go2 = (GameObject)Instantiate(rednote,new Vector3(10,3.5f,0), new Quaternion(0,0,0,0));
+			GameObject go2 = (GameObject)Instantiate(rednote,new Vector3(10,3.5f,0), new Quaternion(0,0,0,1));
 			go2.gameObject.rigidbody2D.velocity = new Vector2(-speed,0);
 		}
 	}

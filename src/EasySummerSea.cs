@@ -101,12 +101,12 @@ public class EasySummerSea : MonoBehaviour
 		// per colour spawns each frame.
 		if (current < bluenotet.Length && timetime > bluenotet[current] - minus) {
 			current = current + 1;
-			GameObject go = Instantiate (bluenote, new Vector3 (10, 3.5f, 0), new Quaternion (0.0f, 0.0f, 0.0f, 0.0f)) as GameObject;
+			GameObject go = Instantiate (bluenote, new Vector3 (10, 3.5f, 0), new Quaternion (0.0f, 0.0f, 0.0f, 1.0f)) as GameObject;
 			go.gameObject.rigidbody2D.velocity = new Vector2 (-speed, 0);
 		}
 		if (rcurrent < rednotet.Length && timetime > rednotet[rcurrent] - minus) {
 			rcurrent = rcurrent + 1;
-			GameObject go2 = Instantiate (rednote, new Vector3 (10, 3.5f, 0), new Quaternion (0.0f, 0.0f, 0.0f, 0.0f)) as GameObject;
+			GameObject go2 = Instantiate (rednote, new Vector3 (10, 3.5f, 0), new Quaternion (0.0f, 0.0f, 0.0f, 1.0f)) as GameObject;
 			go2.gameObject.rigidbody2D.velocity = new Vector2 (-speed, 0);
 		}
 	}

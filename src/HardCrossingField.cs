@@ -111,12 +111,12 @@ public class HardCrossingField : MonoBehaviour {
 		// successive frames.
 		if (current < bluenotet.Length && timetime > bluenotet [current] - minus) {
 			current=current+1;
-			GameObject instantiateObject = Instantiate (bluenote, new Vector3 (10, 3.5f, 0), new Quaternion (0, 0, 0, 0)) as GameObject;
+			GameObject instantiateObject = Instantiate (bluenote, new Vector3 (10, 3.5f, 0), new Quaternion (0, 0, 0, 1)) as GameObject;
 			instantiateObject.gameObject.rigidbody2D.velocity = new Vector2 (-speed, 0);
 		}
 		if (rcurrent < rednotet.Length && timetime > rednotet [rcurrent] - minus) {
 			rcurrent=rcurrent+1;
-			GameObject instantiateObject = Instantiate (rednote, new Vector3 (10, 3.5f, 0), new Quaternion (0, 0, 0, 0)) as GameObject;
+			GameObject instantiateObject = Instantiate (rednote, new Vector3 (10, 3.5f, 0), new Quaternion (0, 0, 0, 1)) as GameObject;
 			instantiateObject.gameObject.rigidbody2D.velocity = new Vector2 (-speed, 0);
 		}
 	}

@@ -132,7 +132,7 @@ public class HardPianoWings : MonoBehaviour
 			// Only one note per colour spawns per frame. Spawning minus seconds early covers the
 			// trip from x=10: at speed 5, the 16 units to x=-6, mid Perfect band, take 3.2 s.
 			current++;
-			GameObject GObject = (GameObject)Instantiate (bluenote,new Vector3(10,3.5f,0),new Quaternion(0,0,0,0));
+			GameObject GObject = (GameObject)Instantiate (bluenote,new Vector3(10,3.5f,0),new Quaternion(0,0,0,1));
 			GObject.gameObject.rigidbody2D.velocity = new Vector2(-speed,0);  //位移速度及方向
 		}
 
@@ -140,7 +140,7 @@ public class HardPianoWings : MonoBehaviour
 		if(rcurrent < rednotet.Length && timetime>(rednotet[rcurrent]-minus))
 		{
 			rcurrent++;
-			GameObject RGObject = (GameObject)Instantiate (rednote,new Vector3(10,3.5f,0),new Quaternion(0,0,0,0));
+			GameObject RGObject = (GameObject)Instantiate (rednote,new Vector3(10,3.5f,0),new Quaternion(0,0,0,1));
 			RGObject.gameObject.rigidbody2D.velocity = new Vector2(-speed,0);
 		}
 	}

@@ -175,7 +175,7 @@ public class RhythmGameAlt : MonoBehaviour
         {
             this.current++;
             Vector3 position = new Vector3((float) 10, (float) 3.5, (float) 0);
-            Quaternion rotation = new Quaternion((float) 0, (float) 0, (float) 0, (float) 0);
+            Quaternion rotation = new Quaternion((float) 0, (float) 0, (float) 0, (float) 1);
             // Both lanes share the spawn point (10, 3.5) and the leftward speed; the prefab
             // decides the lane.
             GameObject note = (GameObject) UnityEngine.Object.Instantiate(this.bluenote, position, rotation);
@@ -186,7 +186,7 @@ public class RhythmGameAlt : MonoBehaviour
         {
             this.rcurrent++;
             Vector3 position1 = new Vector3((float) 10, (float) 3.5, (float) 0);
-            Quaternion rotation1 = new Quaternion((float) 0, (float) 0, (float) 0, (float) 0);
+            Quaternion rotation1 = new Quaternion((float) 0, (float) 0, (float) 0, (float) 1);
             GameObject note1 = (GameObject) UnityEngine.Object.Instantiate(this.rednote, position1, rotation1);
             Rigidbody2D rigidbody2D1 = note1.gameObject.GetComponent<Rigidbody2D>();
             rigidbody2D1.velocity = new Vector2((float) (-this.speed), (float) 0);

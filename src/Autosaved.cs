@@ -50,9 +50,9 @@ public class HardSummerSea : UnityEngine.MonoBehaviour
             // The panel is centred using integer division. On a 1920x1080 screen that gives x =
             // (1920-300)/2 = 810 and y = (1080-150)/2 = 465. The retry button sits 100 px below
             // the panel top.
-            UnityEngine.Rect position = new UnityEngine.Rect((float) ((UnityEngine.Screen.width - this.PanelWidth) / 2), (float) ((UnityEngine.Screen.height - this.PanelHeight) / 2), (float) this.PanelWidth, (float) this.PanelHeight);
+            UnityEngine.Rect position = new UnityEngine.Rect((UnityEngine.Screen.width - this.PanelWidth) / 2, (UnityEngine.Screen.height - this.PanelHeight) / 2, this.PanelWidth, this.PanelHeight);
             UnityEngine.GUI.Box(position, "CLEAR! \n Score: \n " + this.ScoreTxt.text, this.StyleBig);
-            if (UnityEngine.GUI.Button(new UnityEngine.Rect((float) ((UnityEngine.Screen.width - this.PanelWidth) / 2), (float) (((UnityEngine.Screen.height - this.PanelHeight) / 2) + 100), (float) 100, (float) 50), "重新挑战", this.StyleBig))
+            if (UnityEngine.GUI.Button(new UnityEngine.Rect((UnityEngine.Screen.width - this.PanelWidth) / 2, ((UnityEngine.Screen.height - this.PanelHeight) / 2) + 100, 100, 50), "重新挑战", this.StyleBig))
             {
                 // Retry loads build index 1; SongScript loads index 0.
                 UnityEngine.Application.LoadLevel(1);
@@ -63,7 +63,7 @@ public class HardSummerSea : UnityEngine.MonoBehaviour
     public virtual System.Collections.IEnumerator Start()
     {
         this.starttime = UnityEngine.Time.time;
-        yield return new UnityEngine.WaitForSeconds((float) 5);
+        yield return new UnityEngine.WaitForSeconds(5);
         this.audio.Play();
     }
     public virtual void Update()
@@ -125,13 +125,13 @@ public class HardSummerSea : UnityEngine.MonoBehaviour
             // Both lanes spawn at (10, 3.5), and motion comes from the prefab's Rigidbody2D with a
             // leftward velocity of speed.
             UnityEngine.GameObject bludo = UnityEngine.Object.Instantiate(this.bluenote, new UnityEngine.Vector3(10, 3.5f, 0), new UnityEngine.Quaternion(0, 0, 0, 1)) as UnityEngine.GameObject;
-            (bludo as UnityEngine.GameObject).gameObject.rigidbody2D.velocity = new UnityEngine.Vector2(-speed, 0);
+            bludo.gameObject.rigidbody2D.velocity = new UnityEngine.Vector2(-speed, 0);
         }
         if (this.rcurrent < this.rednotet.Length && this.timetime > this.rednotet[this.rcurrent] - this.minus)
         {
             this.rcurrent++;
             UnityEngine.GameObject redo = UnityEngine.Object.Instantiate(this.rednote, new UnityEngine.Vector3(10, 3.5f, 0), new UnityEngine.Quaternion(0, 0, 0, 1)) as UnityEngine.GameObject;
-            (redo as UnityEngine.GameObject).gameObject.rigidbody2D.velocity = new UnityEngine.Vector2(-speed, 0);
+            redo.gameObject.rigidbody2D.velocity = new UnityEngine.Vector2(-speed, 0);
         }
     }
     public virtual void checkhit()
@@ -169,7 +169,7 @@ public class HardSummerSea : UnityEngine.MonoBehaviour
                 // Good (50), -6.5 to -5.5 Perfect (100), -5.5 to -5 Good (50), and -5 or further
                 // right Bad (0). Combo is raised before this check and reset for everything but
                 // Perfect, so only Perfects build combo.
-                if ((this.closest as UnityEngine.GameObject).name == "bluenote(Clone)")
+                if (this.closest.name == "bluenote(Clone)")
                 {
                     if (this.closest.transform.position.x < -6.5f)
                     {
@@ -214,7 +214,7 @@ public class HardSummerSea : UnityEngine.MonoBehaviour
                 UnityEngine.AudioSource.PlayClipAtPoint(this.sound, this.transform.position);
                 UnityEngine.Object.Destroy(this.closest.gameObject);
                 this.combo++;
-                if ((this.closest as UnityEngine.GameObject).name == "rednote(Clone)")
+                if (this.closest.name == "rednote(Clone)")
                 {
                     if (this.closest.transform.position.x < -6.5f)
                     {
@@ -309,9 +309,9 @@ public class SongScript : UnityEngine.MonoBehaviour
     {
         if (this.GUIEnabled)
         {
-            UnityEngine.Rect position = new UnityEngine.Rect((float) ((UnityEngine.Screen.width - this.PanelWidth) / 2), (float) ((UnityEngine.Screen.height - this.PanelHeight) / 2), (float) this.PanelWidth, (float) this.PanelHeight);
+            UnityEngine.Rect position = new UnityEngine.Rect((UnityEngine.Screen.width - this.PanelWidth) / 2, (UnityEngine.Screen.height - this.PanelHeight) / 2, this.PanelWidth, this.PanelHeight);
             UnityEngine.GUI.Box(position, "CLEAR! \n Score: \n " + this.ScoreTxt.text, this.StyleBig);
-            if (UnityEngine.GUI.Button(new UnityEngine.Rect((float) ((UnityEngine.Screen.width - this.PanelWidth) / 2), (float) (((UnityEngine.Screen.height - this.PanelHeight) / 2) + 100), (float) 100, (float) 50), "重新挑战", this.StyleBig))
+            if (UnityEngine.GUI.Button(new UnityEngine.Rect((UnityEngine.Screen.width - this.PanelWidth) / 2, ((UnityEngine.Screen.height - this.PanelHeight) / 2) + 100, 100, 50), "重新挑战", this.StyleBig))
             {
                 UnityEngine.Application.LoadLevel(0);
                 this.GUIEnabled = false;
@@ -328,7 +328,7 @@ public class SongScript : UnityEngine.MonoBehaviour
         // units in that time, reaching x = -7 (the miss line) at its chart time.
         this.minus = this.speed * 0.17f;
         this.starttime = UnityEngine.Time.time;
-        yield return new UnityEngine.WaitForSeconds((float) 5);
+        yield return new UnityEngine.WaitForSeconds(5);
         this.audio.Play();
     }
     public virtual void Update()
@@ -377,13 +377,13 @@ public class SongScript : UnityEngine.MonoBehaviour
         {
             this.current++;
             UnityEngine.GameObject bludo = UnityEngine.Object.Instantiate(this.bluenote, new UnityEngine.Vector3(10, 3.5f, 0), new UnityEngine.Quaternion(0, 0, 0, 1)) as UnityEngine.GameObject;
-            (bludo as UnityEngine.GameObject).gameObject.rigidbody2D.velocity = new UnityEngine.Vector2(-this.speed, 0);
+            bludo.gameObject.rigidbody2D.velocity = new UnityEngine.Vector2(-this.speed, 0);
         }
         if (this.rcurrent < this.rednotet.Length && this.timetime > this.rednotet[this.rcurrent] - this.minus)
         {
             this.rcurrent++;
             UnityEngine.GameObject redo = UnityEngine.Object.Instantiate(this.rednote, new UnityEngine.Vector3(10, 3.5f, 0), new UnityEngine.Quaternion(0, 0, 0, 1)) as UnityEngine.GameObject;
-            (redo as UnityEngine.GameObject).gameObject.rigidbody2D.velocity = new UnityEngine.Vector2(-this.speed, 0);
+            redo.gameObject.rigidbody2D.velocity = new UnityEngine.Vector2(-this.speed, 0);
         }
     }
     public virtual void checkhit()
@@ -411,7 +411,7 @@ public class SongScript : UnityEngine.MonoBehaviour
                 UnityEngine.Object.Destroy(this.closest.gameObject);
                 UnityEngine.AudioSource.PlayClipAtPoint(this.sound, this.transform.position);
                 this.combo++;
-                if ((this.closest as UnityEngine.GameObject).name == "bluenote(Clone)")
+                if (this.closest.name == "bluenote(Clone)")
                 {
                     if (this.closest.transform.position.x < -6.5f)
                     {
@@ -456,7 +456,7 @@ public class SongScript : UnityEngine.MonoBehaviour
                 UnityEngine.AudioSource.PlayClipAtPoint(this.sound, this.transform.position);
                 UnityEngine.Object.Destroy(this.closest.gameObject);
                 this.combo++;
-                if ((this.closest as UnityEngine.GameObject).name == "rednote(Clone)")
+                if (this.closest.name == "rednote(Clone)")
                 {
                     if (this.closest.transform.position.x < -6.5f)
                     {
@@ -612,7 +612,7 @@ public class SongSelection : UnityEngine.MonoBehaviour
             if (this.quad.transform.position.x < 0 && this.direction == fk)
             {
                 this.quad.rigidbody2D.velocity = new UnityEngine.Vector3(0, 0);
-                int vx = (int)0;
+                int vx = 0;
                 UnityEngine.Vector3 vt = this.quad.transform.position;
                 vt.x = vx;
                 this.quad.transform.position = vt;
@@ -623,7 +623,7 @@ public class SongSelection : UnityEngine.MonoBehaviour
             if (this.quad.transform.position.x > 0 && this.direction != fk)
             {
                 this.quad.rigidbody2D.velocity = new UnityEngine.Vector3(0, 0);
-                int vx = (int)0;
+                int vx = 0;
                 UnityEngine.Vector3 vt = this.quad.transform.position;
                 vt.x = vx;
                 this.quad.transform.position = vt;
@@ -638,7 +638,7 @@ public class SongSelection : UnityEngine.MonoBehaviour
     {
         UnityEngine.PlayerPrefs.SetInt("speed", 10);
         UnityEngine.Camera.main.SendMessage("fadeOut");
-        yield return new UnityEngine.WaitForSeconds((float) 3);
+        yield return new UnityEngine.WaitForSeconds(3);
         UnityEngine.Application.LoadLevel(this.hardid[this.current]);
     }
     //if start easy
@@ -646,7 +646,7 @@ public class SongSelection : UnityEngine.MonoBehaviour
     {
         UnityEngine.PlayerPrefs.SetInt("speed", 10);
         UnityEngine.Camera.main.SendMessage("fadeOut");
-        yield return new UnityEngine.WaitForSeconds((float) 3);
+        yield return new UnityEngine.WaitForSeconds(3);
         UnityEngine.Application.LoadLevel(this.easyid[this.current]);
     }
     public virtual void Main()

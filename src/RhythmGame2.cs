@@ -87,9 +87,9 @@ public class RhythmGame2 : MonoBehaviour
         // Seconds on the same clock after which the song stops and the panel opens. The check
         // repeats every frame from then on.
         this.endtime = 98.53371f;
-        this.swaptime = (float) 0.5;
-        this.PanelWidth = (int) 300;
-        this.PanelHeight = (int) 150;
+        this.swaptime = 0.5f;
+        this.PanelWidth = 300;
+        this.PanelHeight = 150;
     }
 
     public virtual void OnGUI()
@@ -98,11 +98,11 @@ public class RhythmGame2 : MonoBehaviour
         {
             // Centred with integer division: on a 1920 x 1080 screen, a 300 x 150 panel starts at
             // (810, 465).
-            Rect position = new Rect((float) ((Screen.width - this.PanelWidth) / 2), (float) ((Screen.height - this.PanelHeight) / 2), (float) this.PanelWidth, (float) this.PanelHeight);
+            Rect position = new Rect((Screen.width - this.PanelWidth) / 2, (Screen.height - this.PanelHeight) / 2, this.PanelWidth, this.PanelHeight);
             GUI.Box(position, "CLEAR! \n Score: \n " + this.ScoreTxt.text, this.StyleBig);
             // The button sits 100 px below the panel top, so at the default 150 px height its 50
             // px fill the panel's bottom strip, left-aligned.
-            if (GUI.Button(new Rect((float) ((Screen.width - this.PanelWidth) / 2), (float) (((Screen.height - this.PanelHeight) / 2) + 100), (float) 100, (float) 50), "重新挑战", this.StyleBig))
+            if (GUI.Button(new Rect((Screen.width - this.PanelWidth) / 2, ((Screen.height - this.PanelHeight) / 2) + 100, 100, 50), "重新挑战", this.StyleBig))
             {
                 // Loads the scene at build index 1.
                 Application.LoadLevel(1);
@@ -116,7 +116,7 @@ public class RhythmGame2 : MonoBehaviour
         // Taken before the wait, so the five silent seconds count toward timetime and the chart
         // times allow for them.
         this.starttime = Time.time;
-        yield return new WaitForSeconds((float) 5);
+        yield return new WaitForSeconds(5);
         AudioSource component = this.GetComponent<AudioSource>();
         component.Play();
     }
@@ -144,35 +144,35 @@ public class RhythmGame2 : MonoBehaviour
             this.backquad.GetComponent<Renderer>().material.mainTexture = this.backgroundimg[2];
             // After at most one more swap below, the next one moves 999 s out and the end texture
             // holds.
-            this.swaptime = (float) 999;
+            this.swaptime = 999;
             AudioSource component = this.GetComponent<AudioSource>();
             component.Stop();
             this.GUIEnabled = true;
         }
         if (this.timetime > this.nextswap)
         {
-            this.nextswap = (float) (this.timetime + this.swaptime);
+            this.nextswap = this.timetime + this.swaptime;
             if (this.currentswap == 0)
             {
-                this.currentswap = (int) 1;
+                this.currentswap = 1;
             }
             else
             {
-                this.currentswap = (int) 0;
+                this.currentswap = 0;
             }
             this.backquad.GetComponent<Renderer>().material.mainTexture = this.backgroundimg[this.currentswap];
         }
         // A left-lane press or any new touch resumes time if timeScale was set to 0. The right
         // lane does not.
-        if (Input.GetMouseButtonDown((int) 0) || Input.GetKeyDown(KeyCode.LeftArrow))
+        if (Input.GetMouseButtonDown(0) || Input.GetKeyDown(KeyCode.LeftArrow))
         {
-            Time.timeScale = (float) 1;
+            Time.timeScale = 1;
         }
         for (int i = 0; i < Input.touchCount; i++)
         {
             if (Input.GetTouch(i).phase == TouchPhase.Began)
             {
-                Time.timeScale = (float) 1;
+                Time.timeScale = 1;
             }
         }
         // At most one note per lane spawns per frame. If two chart times pass in the same frame,
@@ -180,22 +180,22 @@ public class RhythmGame2 : MonoBehaviour
         if (this.current < this.bluenotet.Length && this.timetime > (this.bluenotet[this.current] - this.minus))
         {
             this.current++;
-            Vector3 position = new Vector3((float) 10, (float) 3.5, (float) 0);
-            Quaternion rotation = new Quaternion((float) 0, (float) 0, (float) 0, (float) 1);
+            Vector3 position = new Vector3(10, 3.5f, 0);
+            Quaternion rotation = new Quaternion(0, 0, 0, 1);
             // Both lanes spawn at (10, 3.5) and move left at speed units per second; only the
             // prefab tells them apart.
             GameObject note = (GameObject) UnityEngine.Object.Instantiate(this.bluenote, position, rotation);
             Rigidbody2D rigidbody2D = note.gameObject.GetComponent<Rigidbody2D>();
-            rigidbody2D.velocity = new Vector2((float) (-this.speed), (float) 0);
+            rigidbody2D.velocity = new Vector2(-this.speed, 0);
         }
         if (this.rcurrent < this.rednotet.Length && this.timetime > (this.rednotet[this.rcurrent] - this.minus))
         {
             this.rcurrent++;
-            Vector3 position1 = new Vector3((float) 10, (float) 3.5, (float) 0);
-            Quaternion rotation1 = new Quaternion((float) 0, (float) 0, (float) 0, (float) 1);
+            Vector3 position1 = new Vector3(10, 3.5f, 0);
+            Quaternion rotation1 = new Quaternion(0, 0, 0, 1);
             GameObject note1 = (GameObject) UnityEngine.Object.Instantiate(this.rednote, position1, rotation1);
             Rigidbody2D rigidbody2D1 = note1.gameObject.GetComponent<Rigidbody2D>();
-            rigidbody2D1.velocity = new Vector2((float) (-this.speed), (float) 0);
+            rigidbody2D1.velocity = new Vector2(-this.speed, 0);
         }
     }
 
@@ -216,10 +216,10 @@ public class RhythmGame2 : MonoBehaviour
             // resets.
             if (note.transform.position.x <= -7)
             {
-                this.combo = (int) 0;
+                this.combo = 0;
                 UnityEngine.Object.Destroy(note.gameObject);
                 this.hittext.text = "Miss";
-                this.hitcleartime = (float) (this.timetime + 1);
+                this.hitcleartime = this.timetime + 1;
                 this.backquad.GetComponent<Renderer>().material.mainTexture = this.backgroundimg[3];
                 break;
             }
@@ -227,7 +227,7 @@ public class RhythmGame2 : MonoBehaviour
             {
                 this.closest = note.gameObject;
             }
-            if (Input.GetMouseButtonDown((int) 0) || Input.GetKeyDown(KeyCode.LeftArrow))
+            if (Input.GetMouseButtonDown(0) || Input.GetKeyDown(KeyCode.LeftArrow))
             {
                 UnityEngine.Object.Destroy(this.closest.gameObject);
                 AudioSource.PlayClipAtPoint(this.sound, this.transform.position);
@@ -247,39 +247,39 @@ public class RhythmGame2 : MonoBehaviour
                             {
                                 this.hittext.text = "Bad";
                                 this.backquad.GetComponent<Renderer>().material.mainTexture = this.backgroundimg[3];
-                                this.combo = (int) 0;
+                                this.combo = 0;
                             }
                             else
                             {
-                                this.score += (int) 50;
+                                this.score += 50;
                                 this.hittext.text = "Good";
-                                this.combo = (int) 0;
+                                this.combo = 0;
                             }
                         }
                         else
                         {
-                            this.score += (int) 100;
+                            this.score += 100;
                             this.hittext.text = "Perfect";
                         }
                     }
                     else
                     {
-                        this.score += (int) 50;
+                        this.score += 50;
                         this.hittext.text = "Good";
-                        this.combo = (int) 0;
+                        this.combo = 0;
                     }
                     // The judgement stays on screen for one second.
-                    this.hitcleartime = (float) (this.timetime + 1);
+                    this.hitcleartime = this.timetime + 1;
                     break;
                 }
-                this.combo = (int) 0;
+                this.combo = 0;
                 this.hittext.text = "Miss";
                 this.backquad.GetComponent<Renderer>().material.mainTexture = this.backgroundimg[3];
-                this.hitcleartime = (float) (this.timetime + 1);
+                this.hitcleartime = this.timetime + 1;
                 break;
             }
             // The right lane repeats the same grading against notes named rednote(Clone).
-            if (Input.GetMouseButtonDown((int) 1) || Input.GetKeyDown(KeyCode.RightArrow))
+            if (Input.GetMouseButtonDown(1) || Input.GetKeyDown(KeyCode.RightArrow))
             {
                 AudioSource.PlayClipAtPoint(this.sound, this.transform.position);
                 UnityEngine.Object.Destroy(this.closest.gameObject);
@@ -294,34 +294,34 @@ public class RhythmGame2 : MonoBehaviour
                             {
                                 this.hittext.text = "Bad";
                                 this.backquad.GetComponent<Renderer>().material.mainTexture = this.backgroundimg[3];
-                                this.combo = (int) 0;
+                                this.combo = 0;
                             }
                             else
                             {
-                                this.score += (int) 50;
+                                this.score += 50;
                                 this.hittext.text = "Good";
-                                this.combo = (int) 0;
+                                this.combo = 0;
                             }
                         }
                         else
                         {
-                            this.score += (int) 100;
+                            this.score += 100;
                             this.hittext.text = "Perfect";
                         }
                     }
                     else
                     {
-                        this.score += (int) 50;
+                        this.score += 50;
                         this.hittext.text = "Good";
-                        this.combo = (int) 0;
+                        this.combo = 0;
                     }
-                    this.hitcleartime = (float) (this.timetime + 1);
+                    this.hitcleartime = this.timetime + 1;
                     break;
                 }
-                this.combo = (int) 0;
+                this.combo = 0;
                 this.hittext.text = "Miss";
                 this.backquad.GetComponent<Renderer>().material.mainTexture = this.backgroundimg[3];
-                this.hitcleartime = (float) (this.timetime + 1);
+                this.hitcleartime = this.timetime + 1;
                 break;
             }
         }

@@ -84,9 +84,9 @@ public class RhythmGameAlt : MonoBehaviour
         // Everything after this point repeats each frame: end texture, stopped audio, visible
         // panel.
         this.endtime = 97.6503f;
-        this.swaptime = (float) 0.5;
-        this.PanelWidth = (int) 300;
-        this.PanelHeight = (int) 150;
+        this.swaptime = 0.5f;
+        this.PanelWidth = 300;
+        this.PanelHeight = 150;
     }
 
     public virtual void OnGUI()
@@ -95,11 +95,11 @@ public class RhythmGameAlt : MonoBehaviour
         {
             // Integer division centres the panel. With 1280 x 720 and 300 x 150 it starts at (490,
             // 285).
-            Rect position = new Rect((float) ((Screen.width - this.PanelWidth) / 2), (float) ((Screen.height - this.PanelHeight) / 2), (float) this.PanelWidth, (float) this.PanelHeight);
+            Rect position = new Rect((Screen.width - this.PanelWidth) / 2, (Screen.height - this.PanelHeight) / 2, this.PanelWidth, this.PanelHeight);
             GUI.Box(position, "CLEAR! \n Score: \n " + this.ScoreTxt.text, this.StyleBig);
             // The retry button is 100 x 50, placed 100 px down from the panel top and aligned to
             // its left edge.
-            if (GUI.Button(new Rect((float) ((Screen.width - this.PanelWidth) / 2), (float) (((Screen.height - this.PanelHeight) / 2) + 100), (float) 100, (float) 50), "重新挑战", this.StyleBig))
+            if (GUI.Button(new Rect((Screen.width - this.PanelWidth) / 2, ((Screen.height - this.PanelHeight) / 2) + 100, 100, 50), "重新挑战", this.StyleBig))
             {
                 // Loads the scene at build index 1.
                 Application.LoadLevel(1);
@@ -112,7 +112,7 @@ public class RhythmGameAlt : MonoBehaviour
     {
         // Recorded before the wait, so chart times include the five-second lead-in before Play.
         this.starttime = Time.time;
-        yield return new WaitForSeconds((float) 5);
+        yield return new WaitForSeconds(5);
         AudioSource component = this.GetComponent<AudioSource>();
         component.Play();
     }
@@ -139,34 +139,34 @@ public class RhythmGameAlt : MonoBehaviour
             this.backquad.GetComponent<Renderer>().material.mainTexture = this.backgroundimg[2];
             // Once this value is used for nextswap, the alternating backgrounds stop and texture 2
             // stays.
-            this.swaptime = (float) 999;
+            this.swaptime = 999;
             AudioSource component = this.GetComponent<AudioSource>();
             component.Stop();
             this.GUIEnabled = true;
         }
         if (this.timetime > this.nextswap)
         {
-            this.nextswap = (float) (this.timetime + this.swaptime);
+            this.nextswap = this.timetime + this.swaptime;
             if (this.currentswap == 0)
             {
-                this.currentswap = (int) 1;
+                this.currentswap = 1;
             }
             else
             {
-                this.currentswap = (int) 0;
+                this.currentswap = 0;
             }
             this.backquad.GetComponent<Renderer>().material.mainTexture = this.backgroundimg[this.currentswap];
         }
         // Only a left-lane press or a new touch restores timeScale to 1.
-        if (Input.GetMouseButtonDown((int) 0) || Input.GetKeyDown(KeyCode.LeftArrow))
+        if (Input.GetMouseButtonDown(0) || Input.GetKeyDown(KeyCode.LeftArrow))
         {
-            Time.timeScale = (float) 1;
+            Time.timeScale = 1;
         }
         for (int i = 0; i < Input.touchCount; i++)
         {
             if (Input.GetTouch(i).phase == TouchPhase.Began)
             {
-                Time.timeScale = (float) 1;
+                Time.timeScale = 1;
             }
         }
         // The index advances one step per frame per lane, so closely spaced chart times can spawn
@@ -174,22 +174,22 @@ public class RhythmGameAlt : MonoBehaviour
         if (this.current < this.bluenotet.Length && this.timetime > (this.bluenotet[this.current] - this.minus))
         {
             this.current++;
-            Vector3 position = new Vector3((float) 10, (float) 3.5, (float) 0);
-            Quaternion rotation = new Quaternion((float) 0, (float) 0, (float) 0, (float) 1);
+            Vector3 position = new Vector3(10, 3.5f, 0);
+            Quaternion rotation = new Quaternion(0, 0, 0, 1);
             // Both lanes share the spawn point (10, 3.5) and the leftward speed; the prefab
             // decides the lane.
             GameObject note = (GameObject) UnityEngine.Object.Instantiate(this.bluenote, position, rotation);
             Rigidbody2D rigidbody2D = note.gameObject.GetComponent<Rigidbody2D>();
-            rigidbody2D.velocity = new Vector2((float) (-this.speed), (float) 0);
+            rigidbody2D.velocity = new Vector2(-this.speed, 0);
         }
         if (this.rcurrent < this.rednotet.Length && this.timetime > (this.rednotet[this.rcurrent] - this.minus))
         {
             this.rcurrent++;
-            Vector3 position1 = new Vector3((float) 10, (float) 3.5, (float) 0);
-            Quaternion rotation1 = new Quaternion((float) 0, (float) 0, (float) 0, (float) 1);
+            Vector3 position1 = new Vector3(10, 3.5f, 0);
+            Quaternion rotation1 = new Quaternion(0, 0, 0, 1);
             GameObject note1 = (GameObject) UnityEngine.Object.Instantiate(this.rednote, position1, rotation1);
             Rigidbody2D rigidbody2D1 = note1.gameObject.GetComponent<Rigidbody2D>();
-            rigidbody2D1.velocity = new Vector2((float) (-this.speed), (float) 0);
+            rigidbody2D1.velocity = new Vector2(-this.speed, 0);
         }
     }
 
@@ -208,10 +208,10 @@ public class RhythmGameAlt : MonoBehaviour
             GameObject note = notes[i];
             if (note.transform.position.x <= -7)
             {
-                this.combo = (int) 0;
+                this.combo = 0;
                 UnityEngine.Object.Destroy(note.gameObject);
                 this.hittext.text = "Miss";
-                this.hitcleartime = (float) (this.timetime + 1);
+                this.hitcleartime = this.timetime + 1;
                 this.backquad.GetComponent<Renderer>().material.mainTexture = this.backgroundimg[3];
                 break;
             }
@@ -219,7 +219,7 @@ public class RhythmGameAlt : MonoBehaviour
             {
                 this.closest = note.gameObject;
             }
-            if (Input.GetMouseButtonDown((int) 0) || Input.GetKeyDown(KeyCode.LeftArrow))
+            if (Input.GetMouseButtonDown(0) || Input.GetKeyDown(KeyCode.LeftArrow))
             {
                 UnityEngine.Object.Destroy(this.closest.gameObject);
                 AudioSource.PlayClipAtPoint(this.sound, this.transform.position);
@@ -237,39 +237,39 @@ public class RhythmGameAlt : MonoBehaviour
                             {
                                 this.hittext.text = "Bad";
                                 this.backquad.GetComponent<Renderer>().material.mainTexture = this.backgroundimg[3];
-                                this.combo = (int) 0;
+                                this.combo = 0;
                             }
                             else
                             {
-                                this.score += (int) 50;
+                                this.score += 50;
                                 this.hittext.text = "Good";
-                                this.combo = (int) 0;
+                                this.combo = 0;
                             }
                         }
                         else
                         {
-                            this.score += (int) 100;
+                            this.score += 100;
                             this.hittext.text = "Perfect";
                         }
                     }
                     else
                     {
-                        this.score += (int) 50;
+                        this.score += 50;
                         this.hittext.text = "Good";
-                        this.combo = (int) 0;
+                        this.combo = 0;
                     }
                     // Keeps the judgement visible for one second of timetime.
-                    this.hitcleartime = (float) (this.timetime + 1);
+                    this.hitcleartime = this.timetime + 1;
                     break;
                 }
-                this.combo = (int) 0;
+                this.combo = 0;
                 this.hittext.text = "Miss";
                 this.backquad.GetComponent<Renderer>().material.mainTexture = this.backgroundimg[3];
-                this.hitcleartime = (float) (this.timetime + 1);
+                this.hitcleartime = this.timetime + 1;
                 break;
             }
             // The right lane follows the same rules for rednote(Clone).
-            if (Input.GetMouseButtonDown((int) 1) || Input.GetKeyDown(KeyCode.RightArrow))
+            if (Input.GetMouseButtonDown(1) || Input.GetKeyDown(KeyCode.RightArrow))
             {
                 AudioSource.PlayClipAtPoint(this.sound, this.transform.position);
                 UnityEngine.Object.Destroy(this.closest.gameObject);
@@ -284,34 +284,34 @@ public class RhythmGameAlt : MonoBehaviour
                             {
                                 this.hittext.text = "Bad";
                                 this.backquad.GetComponent<Renderer>().material.mainTexture = this.backgroundimg[3];
-                                this.combo = (int) 0;
+                                this.combo = 0;
                             }
                             else
                             {
-                                this.score += (int) 50;
+                                this.score += 50;
                                 this.hittext.text = "Good";
-                                this.combo = (int) 0;
+                                this.combo = 0;
                             }
                         }
                         else
                         {
-                            this.score += (int) 100;
+                            this.score += 100;
                             this.hittext.text = "Perfect";
                         }
                     }
                     else
                     {
-                        this.score += (int) 50;
+                        this.score += 50;
                         this.hittext.text = "Good";
-                        this.combo = (int) 0;
+                        this.combo = 0;
                     }
-                    this.hitcleartime = (float) (this.timetime + 1);
+                    this.hitcleartime = this.timetime + 1;
                     break;
                 }
-                this.combo = (int) 0;
+                this.combo = 0;
                 this.hittext.text = "Miss";
                 this.backquad.GetComponent<Renderer>().material.mainTexture = this.backgroundimg[3];
-                this.hitcleartime = (float) (this.timetime + 1);
+                this.hitcleartime = this.timetime + 1;
                 break;
             }
         }

@@ -540,9 +540,8 @@ public class SongSelection : UnityEngine.MonoBehaviour
         // only the icons show.
         if (UnityEngine.GUI.Button(new UnityEngine.Rect(10, (UnityEngine.Screen.height - UnityEngine.Screen.height * 0.2f) / 2, UnityEngine.Screen.height * 0.2f, UnityEngine.Screen.height * 0.2f), this.iconleft))
         {
-            int vxn = -70;
             UnityEngine.Vector2 vcc = this.quad.rigidbody2D.velocity;
-            vcc.x = vxn;
+            vcc.x = -70;
             this.quad.rigidbody2D.velocity = vcc;
             // direction false means the quad is moving left. Update uses it to decide which side
             // of 0 it snaps from.
@@ -550,9 +549,8 @@ public class SongSelection : UnityEngine.MonoBehaviour
         }
         if (UnityEngine.GUI.Button(new UnityEngine.Rect(UnityEngine.Screen.width - (UnityEngine.Screen.height * 0.2f), (UnityEngine.Screen.height - UnityEngine.Screen.height * 0.2f) / 2, UnityEngine.Screen.height * 0.2f, UnityEngine.Screen.height * 0.2f), this.iconright))
         {
-            int vxp = 70;
             UnityEngine.Vector2 vcc = this.quad.rigidbody2D.velocity;
-            vcc.x = vxp;
+            vcc.x = 70;
             this.quad.rigidbody2D.velocity = vcc;
             this.direction = true;
         }
@@ -565,7 +563,6 @@ public class SongSelection : UnityEngine.MonoBehaviour
     }
     public virtual void Update()
     {
-        bool fk = true;
         //loop the quad
         //for right
         if (this.quad.transform.position.x > 15)
@@ -577,9 +574,8 @@ public class SongSelection : UnityEngine.MonoBehaviour
             }
             this.songtext.text = this.songname[this.current];
             this.quad.renderer.material.mainTexture = this.songgraph[this.current];
-            int vx = -15;
             UnityEngine.Vector3 vt = this.quad.transform.position;
-            vt.x = vx;
+            vt.x = -15;
             this.quad.transform.position = vt;
             this.audio.clip = this.music[this.current];
             this.audio.Play();
@@ -597,9 +593,8 @@ public class SongSelection : UnityEngine.MonoBehaviour
             }
             this.songtext.text = this.songname[this.current];
             this.quad.renderer.material.mainTexture = this.songgraph[this.current];
-            int vx = 15;
             UnityEngine.Vector3 vt = this.quad.transform.position;
-            vt.x = vx;
+            vt.x = 15;
             this.quad.transform.position = vt;
             this.audio.clip = this.music[this.current];
             this.audio.Play();
@@ -609,23 +604,21 @@ public class SongSelection : UnityEngine.MonoBehaviour
         //stop
         if (this.quad.transform.position.x > -3)
         {
-            if (this.quad.transform.position.x < 0 && this.direction == fk)
+            if (this.quad.transform.position.x < 0 && this.direction)
             {
                 this.quad.rigidbody2D.velocity = new UnityEngine.Vector3(0, 0);
-                int vx = 0;
                 UnityEngine.Vector3 vt = this.quad.transform.position;
-                vt.x = vx;
+                vt.x = 0;
                 this.quad.transform.position = vt;
             }
         }
         if (this.quad.transform.position.x < 3)
         {
-            if (this.quad.transform.position.x > 0 && this.direction != fk)
+            if (this.quad.transform.position.x > 0 && !this.direction)
             {
                 this.quad.rigidbody2D.velocity = new UnityEngine.Vector3(0, 0);
-                int vx = 0;
                 UnityEngine.Vector3 vt = this.quad.transform.position;
-                vt.x = vx;
+                vt.x = 0;
                 this.quad.transform.position = vt;
             }
         }
@@ -676,7 +669,6 @@ public class button : UnityEngine.MonoBehaviour
     public virtual void Update()
     {
         //those below just make the button grow tho theyll shrink back to normal
-        bool truth = true;
         // Scale is reset every frame and enlarged 10% only while the pointer is over this element,
         // so the button shrinks back once the pointer leaves.
         this.transform.localScale = this.normscale;
@@ -689,7 +681,7 @@ public class button : UnityEngine.MonoBehaviour
                 this.transform.localScale = new UnityEngine.Vector3(this.normscale.x * 1.1f, this.normscale.y * 1.1f, this.normscale.z * 1.1f);
                 if(UnityEngine.Input.GetMouseButtonDown(0))
                 {
-                    if(this.easy == truth)
+                    if(this.easy)
                     {
                         // The coroutine runs on this button, not on mainobj, so it stops if this
                         // button is disabled or destroyed before the load.

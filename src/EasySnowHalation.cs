@@ -122,11 +122,9 @@ public class EasySnowHalation : MonoBehaviour
 		GameObject[] notes = GameObject.FindGameObjectsWithTag ("Player");
 		System.Array.Sort(notes, (a, b) => a.transform.position.x.CompareTo(b.transform.position.x));
 		foreach (GameObject go in notes) {
-			float dis = go.transform.position.x;
-
 			// A note at x <= -7 is a miss. The break ends the scan, so at most one miss is handled
 			// per frame.
-			if (dis <= -7) {
+			if (go.transform.position.x <= -7) {
 				combo = 0;
 				Destroy(go.gameObject);
 				hittext.text = "Miss";

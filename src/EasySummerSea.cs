@@ -117,10 +117,8 @@ public class EasySummerSea : MonoBehaviour
 		GameObject[] notes = GameObject.FindGameObjectsWithTag ("Player");
 		System.Array.Sort(notes, (a, b) => a.transform.position.x.CompareTo(b.transform.position.x));
 		foreach (GameObject go in notes) {
-			float dis = go.transform.position.x;
-
 			// x <= -7 is a miss. The break handles at most one miss per frame.
-			if (dis <= -7) {
+			if (go.transform.position.x <= -7) {
 				combo = 0;
 				Destroy(go.gameObject);
 				hittext.text = "Miss";

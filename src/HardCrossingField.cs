@@ -122,7 +122,6 @@ public class HardCrossingField : MonoBehaviour {
 	}
 
 	public virtual void checkhit(){
-		float closestdist = -7.5f;
 		closest = null;
 		// Note prefabs must carry the "Player" tag. After one miss the loop stops, so no press is
 		// judged in that frame.

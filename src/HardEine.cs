@@ -125,7 +125,6 @@ public class HardEine : MonoBehaviour {
 	}
 
 	public virtual void checkhit(){
-		float closestdist = -7.5f;
 		closest = null;
 		// Only "Player"-tagged objects are judged. A miss ends the loop, so a press in the same
 		// frame goes unjudged.

@@ -113,8 +113,7 @@ public class RhythmGameAlt : MonoBehaviour
         // Recorded before the wait, so chart times include the five-second lead-in before Play.
         this.starttime = Time.time;
         yield return new WaitForSeconds(5);
-        AudioSource component = this.GetComponent<AudioSource>();
-        component.Play();
+        this.GetComponent<AudioSource>().Play();
     }
 
     public virtual void Update()
@@ -140,8 +139,7 @@ public class RhythmGameAlt : MonoBehaviour
             // Once this value is used for nextswap, the alternating backgrounds stop and texture 2
             // stays.
             this.swaptime = 999;
-            AudioSource component = this.GetComponent<AudioSource>();
-            component.Stop();
+            this.GetComponent<AudioSource>().Stop();
             this.GUIEnabled = true;
         }
         if (this.timetime > this.nextswap)
@@ -174,22 +172,16 @@ public class RhythmGameAlt : MonoBehaviour
         if (this.current < this.bluenotet.Length && this.timetime > (this.bluenotet[this.current] - this.minus))
         {
             this.current++;
-            Vector3 position = new Vector3(10, 3.5f, 0);
-            Quaternion rotation = new Quaternion(0, 0, 0, 1);
             // Both lanes share the spawn point (10, 3.5) and the leftward speed; the prefab
             // decides the lane.
-            GameObject note = (GameObject) UnityEngine.Object.Instantiate(this.bluenote, position, rotation);
-            Rigidbody2D rigidbody2D = note.gameObject.GetComponent<Rigidbody2D>();
-            rigidbody2D.velocity = new Vector2(-this.speed, 0);
+            GameObject note = (GameObject) UnityEngine.Object.Instantiate(this.bluenote, new Vector3(10, 3.5f, 0), new Quaternion(0, 0, 0, 1));
+            note.gameObject.GetComponent<Rigidbody2D>().velocity = new Vector2(-this.speed, 0);
         }
         if (this.rcurrent < this.rednotet.Length && this.timetime > (this.rednotet[this.rcurrent] - this.minus))
         {
             this.rcurrent++;
-            Vector3 position1 = new Vector3(10, 3.5f, 0);
-            Quaternion rotation1 = new Quaternion(0, 0, 0, 1);
-            GameObject note1 = (GameObject) UnityEngine.Object.Instantiate(this.rednote, position1, rotation1);
-            Rigidbody2D rigidbody2D1 = note1.gameObject.GetComponent<Rigidbody2D>();
-            rigidbody2D1.velocity = new Vector2(-this.speed, 0);
+            GameObject note = (GameObject) UnityEngine.Object.Instantiate(this.rednote, new Vector3(10, 3.5f, 0), new Quaternion(0, 0, 0, 1));
+            note.gameObject.GetComponent<Rigidbody2D>().velocity = new Vector2(-this.speed, 0);
         }
     }
 

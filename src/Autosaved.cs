@@ -148,12 +148,10 @@ public class HardSummerSea : UnityEngine.MonoBehaviour
             if (target.transform.position.x <= -7)
             {
                 this.combo = 0;
-                {
-                    UnityEngine.Object.Destroy(target.gameObject);
-                    this.hittext.text = "Miss";
-                    this.hitcleartime = this.timetime + 1;
-                    this.backquad.renderer.material.mainTexture = this.backgroundimg[3];
-                }
+                UnityEngine.Object.Destroy(target.gameObject);
+                this.hittext.text = "Miss";
+                this.hitcleartime = this.timetime + 1;
+                this.backquad.renderer.material.mainTexture = this.backgroundimg[3];
                 break;
             }
             if (this.closest == null)
@@ -396,12 +394,10 @@ public class SongScript : UnityEngine.MonoBehaviour
             if (target.transform.position.x <= -7)
             {
                 this.combo = 0;
-                {
-                    UnityEngine.Object.Destroy(target.gameObject);
-                    this.hittext.text = "Miss";
-                    this.hitcleartime = this.timetime + 1;
-                    this.backquad.renderer.material.mainTexture = this.backgroundimg[3];
-                }
+                UnityEngine.Object.Destroy(target.gameObject);
+                this.hittext.text = "Miss";
+                this.hitcleartime = this.timetime + 1;
+                this.backquad.renderer.material.mainTexture = this.backgroundimg[3];
                 break;
             }
             if (this.closest == null)

@@ -98,7 +98,7 @@ public class HardCrossingField : MonoBehaviour {
 			backquad.renderer.material.mainTexture = backgroundimg [currentswap];
 		}
 		// Touch only resumes time. The hit checks read mouse buttons and arrow keys.
-		if (Input.GetMouseButtonDown (0) || (Input.GetKeyDown(KeyCode.LeftArrow)!=false)) {//Touchで再生スタートさせる処理
+		if (Input.GetMouseButtonDown (0) || Input.GetKeyDown(KeyCode.LeftArrow)) {//Touchで再生スタートさせる処理
 			Time.timeScale = 1;
 		}
 		foreach(Touch objectTouch in Input.touches){
@@ -141,7 +141,7 @@ public class HardCrossingField : MonoBehaviour {
 			}
 			// Left button or left arrow judges blue. closest is destroyed whatever its colour, and
 			// a red note is taken as a Miss.
-			if ((Input.GetMouseButtonDown (0) || (Input.GetKeyDown (KeyCode.LeftArrow)!=false))) {
+			if (Input.GetMouseButtonDown (0) || Input.GetKeyDown (KeyCode.LeftArrow)) {
 				Destroy(closest.gameObject);
 				AudioSource.PlayClipAtPoint(sound,transform.position);
 				combo=combo+1;
@@ -175,7 +175,7 @@ public class HardCrossingField : MonoBehaviour {
 				hitcleartime=timetime+1;
 				break;
 			}
-			if ((Input.GetMouseButtonDown (1) || (Input.GetKeyDown (KeyCode.RightArrow)!=false))) {
+			if (Input.GetMouseButtonDown (1) || Input.GetKeyDown (KeyCode.RightArrow)) {
 				AudioSource.PlayClipAtPoint(sound,transform.position);
 				Destroy(closest.gameObject);
 				combo=combo+1;

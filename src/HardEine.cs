@@ -102,7 +102,7 @@ public class HardEine : MonoBehaviour {
 			backquad.renderer.material.mainTexture = backgroundimg [currentswap];
 		}
 		// Any click, left arrow or new touch sets timeScale back to 1.
-		if (Input.GetMouseButtonDown (0) || (Input.GetKeyDown(KeyCode.LeftArrow)!=false)) {
+		if (Input.GetMouseButtonDown (0) || Input.GetKeyDown(KeyCode.LeftArrow)) {
 			Time.timeScale = 1;
 		}
 		foreach(Touch objectTouch in Input.touches){
@@ -144,7 +144,7 @@ public class HardEine : MonoBehaviour {
 			}
 			// Left input judges blue, right input red. closest is destroyed even if its colour
 			// does not match, and then it is a Miss.
-			if ((Input.GetMouseButtonDown (0) || (Input.GetKeyDown (KeyCode.LeftArrow)!=false))) {
+			if (Input.GetMouseButtonDown (0) || Input.GetKeyDown (KeyCode.LeftArrow)) {
 				Destroy(closest.gameObject);
 				AudioSource.PlayClipAtPoint(sound,transform.position);
 				combo=combo+1;
@@ -178,7 +178,7 @@ public class HardEine : MonoBehaviour {
 				hitcleartime=timetime+1;
 				break;
 			}
-			if ((Input.GetMouseButtonDown (1) || (Input.GetKeyDown (KeyCode.RightArrow)!=false))) {
+			if (Input.GetMouseButtonDown (1) || Input.GetKeyDown (KeyCode.RightArrow)) {
 				AudioSource.PlayClipAtPoint(sound,transform.position);
 				Destroy(closest.gameObject);
 				combo=combo+1;

@@ -124,14 +124,14 @@ public class HardSummerSea : UnityEngine.MonoBehaviour
             this.current++;
             // Both lanes spawn at (10, 3.5), and motion comes from the prefab's Rigidbody2D with a
             // leftward velocity of speed.
-            UnityEngine.GameObject bludo = UnityEngine.Object.Instantiate(this.bluenote, new UnityEngine.Vector3(10, 3.5f, 0), new UnityEngine.Quaternion(0, 0, 0, 1)) as UnityEngine.GameObject;
-            bludo.gameObject.rigidbody2D.velocity = new UnityEngine.Vector2(-speed, 0);
+            UnityEngine.GameObject blueclone = UnityEngine.Object.Instantiate(this.bluenote, new UnityEngine.Vector3(10, 3.5f, 0), new UnityEngine.Quaternion(0, 0, 0, 1)) as UnityEngine.GameObject;
+            blueclone.gameObject.rigidbody2D.velocity = new UnityEngine.Vector2(-speed, 0);
         }
         if (this.rcurrent < this.rednotet.Length && this.timetime > this.rednotet[this.rcurrent] - this.minus)
         {
             this.rcurrent++;
-            UnityEngine.GameObject redo = UnityEngine.Object.Instantiate(this.rednote, new UnityEngine.Vector3(10, 3.5f, 0), new UnityEngine.Quaternion(0, 0, 0, 1)) as UnityEngine.GameObject;
-            redo.gameObject.rigidbody2D.velocity = new UnityEngine.Vector2(-speed, 0);
+            UnityEngine.GameObject redclone = UnityEngine.Object.Instantiate(this.rednote, new UnityEngine.Vector3(10, 3.5f, 0), new UnityEngine.Quaternion(0, 0, 0, 1)) as UnityEngine.GameObject;
+            redclone.gameObject.rigidbody2D.velocity = new UnityEngine.Vector2(-speed, 0);
         }
     }
     public virtual void checkhit()
@@ -374,14 +374,14 @@ public class SongScript : UnityEngine.MonoBehaviour
         if (this.current < this.bluenotet.Length && this.timetime > this.bluenotet[this.current] - this.minus)
         {
             this.current++;
-            UnityEngine.GameObject bludo = UnityEngine.Object.Instantiate(this.bluenote, new UnityEngine.Vector3(10, 3.5f, 0), new UnityEngine.Quaternion(0, 0, 0, 1)) as UnityEngine.GameObject;
-            bludo.gameObject.rigidbody2D.velocity = new UnityEngine.Vector2(-this.speed, 0);
+            UnityEngine.GameObject blueclone = UnityEngine.Object.Instantiate(this.bluenote, new UnityEngine.Vector3(10, 3.5f, 0), new UnityEngine.Quaternion(0, 0, 0, 1)) as UnityEngine.GameObject;
+            blueclone.gameObject.rigidbody2D.velocity = new UnityEngine.Vector2(-this.speed, 0);
         }
         if (this.rcurrent < this.rednotet.Length && this.timetime > this.rednotet[this.rcurrent] - this.minus)
         {
             this.rcurrent++;
-            UnityEngine.GameObject redo = UnityEngine.Object.Instantiate(this.rednote, new UnityEngine.Vector3(10, 3.5f, 0), new UnityEngine.Quaternion(0, 0, 0, 1)) as UnityEngine.GameObject;
-            redo.gameObject.rigidbody2D.velocity = new UnityEngine.Vector2(-this.speed, 0);
+            UnityEngine.GameObject redclone = UnityEngine.Object.Instantiate(this.rednote, new UnityEngine.Vector3(10, 3.5f, 0), new UnityEngine.Quaternion(0, 0, 0, 1)) as UnityEngine.GameObject;
+            redclone.gameObject.rigidbody2D.velocity = new UnityEngine.Vector2(-this.speed, 0);
         }
     }
     public virtual void checkhit()
@@ -651,7 +651,7 @@ public class button : UnityEngine.MonoBehaviour
 {
     public UnityEngine.GameObject mainobj;
     public bool easy;
-    private UnityEngine.GUILayer test;
+    private UnityEngine.GUILayer guilayer;
     private UnityEngine.Vector3 normscale;
     public button()
     {
@@ -668,11 +668,11 @@ public class button : UnityEngine.MonoBehaviour
         // Scale is reset every frame and enlarged 10% only while the pointer is over this element,
         // so the button shrinks back once the pointer leaves.
         this.transform.localScale = this.normscale;
-        if(this.test.HitTest(UnityEngine.Input.mousePosition) != null)
+        if(this.guilayer.HitTest(UnityEngine.Input.mousePosition) != null)
         { 
             // Comparing names means each button needs a name no other GUI element under the
             // pointer shares.
-            if(this.test.HitTest(UnityEngine.Input.mousePosition).name == this.name)
+            if(this.guilayer.HitTest(UnityEngine.Input.mousePosition).name == this.name)
             { 
                 this.transform.localScale = new UnityEngine.Vector3(this.normscale.x * 1.1f, this.normscale.y * 1.1f, this.normscale.z * 1.1f);
                 if(UnityEngine.Input.GetMouseButtonDown(0))
@@ -691,7 +691,7 @@ public class button : UnityEngine.MonoBehaviour
     }
     public virtual void Main()
     {
-        this.test = UnityEngine.Camera.main.GetComponent(typeof(UnityEngine.GUILayer ))as UnityEngine.GUILayer ;
+        this.guilayer = UnityEngine.Camera.main.GetComponent(typeof(UnityEngine.GUILayer ))as UnityEngine.GUILayer ;
     }
 }
 /// <summary>
